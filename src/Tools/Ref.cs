@@ -1,0 +1,19 @@
+using System;
+
+public class Ref<A, B> {
+  public Func<A, B> read;
+  public Action<A, B> write;
+
+  public Ref(Func<A, B> read, Action<A, B> write) {
+    this.read = read;
+    this.write = write;
+  }
+
+  public Ref<A, C> Then<C>(Ref<B, C> g) {
+    var f = this;
+    return new Ref<A, C>(
+      o => g.read(f.read(o)),
+      (o, v) => g.write(f.read(o), v)
+    );
+  }
+}
