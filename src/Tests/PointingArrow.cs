@@ -19,7 +19,7 @@ public class PointingArrow : MonoBehaviour
 	}
 
 	public void Target(int lvl, GameObject p) {
-		tuto_status = Memory.Get<bool>("tuto_" + lvl, false);
+		tuto_status = Memory.Get("tuto_" + lvl, false);
 
 		target = p;
 

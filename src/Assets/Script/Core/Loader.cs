@@ -3,6 +3,7 @@ using System.Collections;
 using System.IO;
 
 public class Loader {
+	public const Diff Facilidade = Diff.EASY;
 	public static Diff difficulty;
 	public static string loaded_language;
 	public static Level[] levels;
@@ -78,3 +79,5 @@ public class Loader {
 	}
 
 }
+
+public enum Diff { EASY = 0, HARD = 1 }

@@ -1,0 +1,84 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using Xunit;
+
+// Runs the start program as a user does: its own process in its own empty folder, typed commands, the printed screens.
+public class Game {
+	public readonly string Dir = Path.Combine(Path.GetTempPath(), "wmm-" + Guid.NewGuid().ToString("N"));
+	public string Output;
+	public List<Screen> Screens;
+
+	public Game(params string[] prefs) {
+		Directory.CreateDirectory(Dir);
+		if (prefs.Length > 0) File.WriteAllLines(Path.Combine(Dir, "PlayerPrefs.txt"), prefs);
+	}
+
+	public Game Run(params string[] commands) {
+		var start = new ProcessStartInfo("dotnet", "\"" + Path.Combine(AppContext.BaseDirectory, "start.dll") + "\"") {
+			WorkingDirectory = Dir, RedirectStandardInput = true, RedirectStandardOutput = true, UseShellExecute = false,
+		};
+		start.Environment["LANG"] = "en_US.UTF-8";
+		start.Environment.Remove("LC_ALL");
+		using (var p = Process.Start(start)) {
+			var output = p.StandardOutput.ReadToEndAsync();
+			foreach (var c in commands) p.StandardInput.WriteLine(c);
+			p.StandardInput.Close();
+			Assert.True(p.WaitForExit(120000), "the game did not end");
+			Output = output.Result;
+		}
+		Assert.DoesNotContain("Exception", Output);
+		Screens = Regex.Split(Output, "(?m)^(?==== )").Where(s => s.StartsWith("=== ")).Select(s => new Screen(s)).ToList();
+		return this;
+	}
+
+	public Screen Last { get { return Screens.Last(); } }
+
+	public Dictionary<string, string> Prefs(string file = "PlayerPrefs.txt") {
+		return File.ReadAllLines(Path.Combine(Dir, file)).ToDictionary(l => l.Split('=')[0], l => l.Substring(l.IndexOf('=') + 1));
+	}
+}
+
+public class Screen {
+	public readonly string Name;
+	public readonly string[] Lines;
+	public readonly string[] Rows = new string[0];
+
+	public Screen(string text) {
+		Lines = text.Split('\n').Select(l => l.TrimEnd('\r')).Where(l => l != "").ToArray();
+		Name = Lines[0].Trim('=', ' ');
+		var g = Array.FindIndex(Lines, l => l.StartsWith("grid "));
+		if (g >= 0) Rows = Lines.Skip(g + 1).TakeWhile(l => Regex.IsMatch(l, @"^ \d  ")).Reverse().ToArray();
+	}
+
+	public int H { get { return Rows.Length; } }
+	public int W { get { return (Rows[0].Length - 4) / 4; } }
+	public char Letter(int x, int y) { return Rows[y][5 + 4 * x]; }
+	public char Mark(int x, int y) { return Rows[y][6 + 4 * x]; }
+	public bool Has(string line) { return Lines.Contains(line); }
+
+	// The words of the list: the labels that stand in the grid.
+	public string[] Words {
+		get { return Lines.Select(l => l.Replace(" (dim)", "")).Where(l => Regex.IsMatch(l, "^[A-Z]{3,}$") && Find(l) != null).ToArray(); }
+	}
+
+	// The first and last cell of a word, in any of the 8 directions.
+	public int[] Find(string word) {
+		for (int y = 0; y < H; y++) for (int x = 0; x < W; x++) for (int dy = -1; dy <= 1; dy++) for (int dx = -1; dx <= 1; dx++) {
+			if (dx == 0 && dy == 0) continue;
+			int k = 0;
+			while (k < word.Length && x + k * dx >= 0 && x + k * dx < W && y + k * dy >= 0 && y + k * dy < H
+				&& char.ToUpper(Letter(x + k * dx, y + k * dy)) == word[k]) k++;
+			if (k == word.Length) return new[] { x, y, x + (k - 1) * dx, y + (k - 1) * dy };
+		}
+		return null;
+	}
+
+	public string Drag(string word) {
+		var c = Find(word);
+		return "drag " + string.Join(" ", c);
+	}
+}
