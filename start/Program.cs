@@ -63,7 +63,7 @@ public static class Program {
 	}
 
 	static void Tap(string name) {
-		var t = All<Transform>().FirstOrDefault(k => k.name == name && TakesTouch(k.gameObject) && OnScreen(k));
+		var t = All<RunClick>().FirstOrDefault(k => k.name == name && TakesTouch(k.gameObject) && OnScreen(k.transform));
 		if (t == null) {
 			Console.WriteLine("nothing to tap: " + name);
 			return;

@@ -3,39 +3,75 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Text;
 using System.Text.RegularExpressions;
 using Xunit;
 
 // Runs the start program as a user does: its own process in its own empty folder, typed commands, the printed screens.
-public class Game {
+public class Game : IDisposable {
 	public readonly string Dir = Path.Combine(Path.GetTempPath(), "wmm-" + Guid.NewGuid().ToString("N"));
-	public string Output;
-	public List<Screen> Screens;
+	public readonly StringBuilder Output = new StringBuilder();
+	public string Said;
+	public Screen Screen;
+	Process process;
 
 	public Game(params string[] prefs) {
 		Directory.CreateDirectory(Dir);
 		if (prefs.Length > 0) File.WriteAllLines(Path.Combine(Dir, "PlayerPrefs.txt"), prefs);
+		Start();
 	}
 
-	public Game Run(params string[] commands) {
+	public void Start() {
 		var start = new ProcessStartInfo("dotnet", "\"" + Path.Combine(AppContext.BaseDirectory, "start.dll") + "\"") {
 			WorkingDirectory = Dir, RedirectStandardInput = true, RedirectStandardOutput = true, UseShellExecute = false,
 		};
 		start.Environment["LANG"] = "en_US.UTF-8";
 		start.Environment.Remove("LC_ALL");
-		using (var p = Process.Start(start)) {
-			var output = p.StandardOutput.ReadToEndAsync();
-			foreach (var c in commands) p.StandardInput.WriteLine(c);
-			p.StandardInput.Close();
-			Assert.True(p.WaitForExit(120000), "the game did not end");
-			Output = output.Result;
-		}
-		Assert.DoesNotContain("Exception", Output);
-		Screens = Regex.Split(Output, "(?m)^(?==== )").Where(s => s.StartsWith("=== ")).Select(s => new Screen(s)).ToList();
-		return this;
+		process = Process.Start(start);
+		Read();
 	}
 
-	public Screen Last { get { return Screens.Last(); } }
+	// Reads what a command printed, up to the end of its screen; Said holds all of it.
+	Screen Read() {
+		var said = new StringBuilder();
+		bool finger = false;
+		string line;
+		while ((line = process.StandardOutput.ReadLine()) != null) {
+			said.AppendLine(line);
+			Output.AppendLine(line);
+			if (line == "(finger down)") finger = true;
+			else if (line.StartsWith("font: ") && !finger) break;
+			else if (line.StartsWith("font: ")) finger = false;
+		}
+		Said = said.ToString();
+		Assert.DoesNotContain("Exception", Said);
+		var screens = Regex.Split(Said, "(?m)^(?==== )").Where(s => s.StartsWith("=== ")).ToList();
+		if (line != null) Screen = new Screen(screens.Last());
+		return Screen;
+	}
+
+	public Screen Do(params string[] commands) {
+		foreach (var c in commands) {
+			process.StandardInput.WriteLine(c);
+			Read();
+		}
+		return Screen;
+	}
+
+	public bool Ended { get { return process.WaitForExit(10000); } }
+
+	public void Quit() {
+		process.StandardInput.WriteLine("quit");
+		Assert.True(Ended);
+	}
+
+	public void Dispose() {
+		if (!process.HasExited) process.Kill();
+	}
+
+	public Screen Level() {
+		return Do("tap Play", "tap Normal", "wait 1");
+	}
 
 	public Dictionary<string, string> Prefs(string file = "PlayerPrefs.txt") {
 		return File.ReadAllLines(Path.Combine(Dir, file)).ToDictionary(l => l.Split('=')[0], l => l.Substring(l.IndexOf('=') + 1));
@@ -77,8 +113,8 @@ public class Screen {
 		return null;
 	}
 
-	public string Drag(string word) {
+	public string Drag(string word, bool backwards = false) {
 		var c = Find(word);
-		return "drag " + string.Join(" ", c);
+		return "drag " + (backwards ? c[2] + " " + c[3] + " " + c[0] + " " + c[1] : string.Join(" ", c));
 	}
 }
