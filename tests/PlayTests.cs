@@ -137,6 +137,7 @@ public class PlayRules {
 
 	[Fact]
 	public void LoaderCutsHeightsOverEight() {
+		Rules.Init();
 		Pref.I.Lang.Value = "zz";
 		var e = Loader.Load();
 		while (e.MoveNext()) { }
