@@ -67,7 +67,7 @@ public class TextManager: MonoBehaviour {
 
 	
 	void Awake() {
-		LoadLanguage("en");
+		LoadLanguage(Filename("en"));
 		en_textTable = textTable;
 		textTable = null;
 		LoadRef();
