@@ -15,6 +15,14 @@ public class Rules {
 
 	public static void Init() { }
 
+	// The game's scene, built anew: the objects of earlier tests are gone first.
+	public static void NewScene() {
+		foreach (Transform t in Resources.FindObjectsOfTypeAll(typeof(Transform))) UnityEngine.Object.Destroy(t.gameObject);
+		Engine.Frame(0);
+		global::Scene.Build();
+		Engine.Run(1);
+	}
+
 	// A board whose row y is rows[y].
 	public static InGame Board(string[] words, params string[] rows) {
 		var ig = new GameObject("InGame").AddComponent<InGame>();
