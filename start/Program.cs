@@ -131,7 +131,7 @@ public static class Program {
 		var buttons = All<RunClick>().Select(r => r.gameObject).Distinct()
 			.Where(b => shown.Contains(Root(b.transform)) && TakesTouch(b) && OnScreen(b.transform));
 		Console.WriteLine("buttons: " + string.Join(", ", buttons.Select(Button)));
-		var labels = All<UILabel>().Where(l => l.enabled && l.alpha >= 0.05f && shown.Contains(Root(l.transform)) && OnScreen(l.transform)
+		var labels = All<UILabel>().Where(l => l.enabled && l.alpha >= Inactive.MIN_ALPHA && shown.Contains(Root(l.transform)) && OnScreen(l.transform)
 			&& l.text != "" && l.gameObject.FindParent<Grid>() == null)
 			.OrderBy(l => -Mathf.Round(l.transform.position.y)).ThenBy(l => l.transform.position.x);
 		foreach (var l in labels) Console.WriteLine(LabelText(l));
@@ -171,25 +171,25 @@ public static class Program {
 		}
 		foreach (Transform t in Grid.I.transform) {
 			var sprite = t.GetComponent<UISprite>();
-			if (t.name == "Line" && sprite != null && sprite.alpha >= 0.05f && t.localScale.x > 80) {
+			if (t.name == "Line" && sprite != null && sprite.alpha > 0.1f && t.localScale.x > 80) {
 				var u = t.localRotation * new Vector3(1, 0, 0);
 				Console.WriteLine("line " + Cell(t.localPosition + u * (t.localScale.x - 40)) + " - " + Cell(t.localPosition + u * 40)
 					+ (sprite.color.g < 0.3f && sprite.color.r > 0.7f ? " (red)" : ""));
 			}
 			var ninja = t.GetComponent<Ninja>();
-			if (ninja != null && t.gameObject.FindFirst<UISprite>().alpha >= 0.05f) {
+			if (ninja != null && t.gameObject.FindFirst<UISprite>().alpha > 0.1f) {
 				var u = t.localRotation * new Vector3(1, 0, 0);
 				Console.WriteLine("slash " + Cell(t.localPosition) + " - " + Cell(t.localPosition + u * (t.localScale.x * 278 * UI.width / 640f - 100)));
 			}
 		}
 		var hand = Tutorial.I == null ? null : Tutorial.I.transform.Find("Hand");
-		if (hand != null && hand.GetComponent<UISprite>().alpha >= 0.05f) {
+		if (hand != null && hand.GetComponent<UISprite>().alpha > 0.1f) {
 			var g = Grid.I.transform;
 			var p = hand.position - new Vector3(20 * UI.rW, -20 * UI.rH, 0) - g.localPosition;
 			Console.WriteLine("hand at " + Cell(new Vector3(p.x / g.localScale.x, p.y / g.localScale.y, 0)));
 		}
 		foreach (var arrow in All<PointingArrow>()) {
-			if (arrow.transform.Find("Arrow").GetComponent<UISprite>().alpha >= 0.05f) Console.WriteLine("arrow at " + arrow.target.name);
+			if (arrow.transform.Find("Arrow").GetComponent<UISprite>().alpha > 0.1f) Console.WriteLine("arrow at " + arrow.target.name);
 		}
 	}
 }

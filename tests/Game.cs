@@ -67,6 +67,8 @@ public class Game : IDisposable {
 
 	public void Dispose() {
 		if (!process.HasExited) process.Kill();
+		process.WaitForExit();
+		Directory.Delete(Dir, true);
 	}
 
 	public Screen Level() {
@@ -111,6 +113,14 @@ public class Screen {
 			if (k == word.Length) return new[] { x, y, x + (k - 1) * dx, y + (k - 1) * dy };
 		}
 		return null;
+	}
+
+	// The words of the level on screen, read from its level file (a taped word can't be read on screen).
+	public string[] LevelWords(string lang = "en") {
+		var file = File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "Resources", "Levels", lang + ".txt"));
+		var rows = Rows.Select(r => string.Join("|", Enumerable.Range(0, W).Select(x => char.ToUpper(r[5 + 4 * x])))).ToArray();
+		int i = Enumerable.Range(0, file.Length).First(k => file.Skip(k).Take(H).SequenceEqual(rows)) + H + 1;
+		return file.Skip(i + 1).Take(int.Parse(file[i])).ToArray();
 	}
 
 	public string Drag(string word, bool backwards = false) {

@@ -17,10 +17,14 @@ public class Rules {
 
 	// The game's scene, built anew: the objects of earlier tests are gone first.
 	public static void NewScene() {
-		foreach (Transform t in Resources.FindObjectsOfTypeAll(typeof(Transform))) UnityEngine.Object.Destroy(t.gameObject);
-		Engine.Frame(0);
+		Clear();
 		global::Scene.Build();
 		Engine.Run(1);
+	}
+
+	public static void Clear() {
+		foreach (Transform t in Resources.FindObjectsOfTypeAll(typeof(Transform))) UnityEngine.Object.Destroy(t.gameObject);
+		Engine.Frame(0);
 	}
 
 	// A board whose row y is rows[y].
