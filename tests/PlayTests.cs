@@ -160,6 +160,18 @@ public class PlayRules {
 	}
 
 	[Fact]
+	public void TheAppPausingInAGamePausesIt() {
+		Rules.NewScene();
+		InGame.I.MakeLevel();
+		Automata.I.Show(InGame.I);
+		Engine.Run(1);
+		Engine.ApplicationPause(true);
+		Engine.Run(1);
+		Assert.Equal(Pause.I.gameObject, Automata.I.popup);
+		Assert.True(Clock.I.timer.paused);
+	}
+
+	[Fact]
 	public void TimerStopsWhilePaused() {
 		var t = new Timer();
 		Time.time = 10;

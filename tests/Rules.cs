@@ -7,7 +7,8 @@ using UnityEngine;
 [Xunit.CollectionDefinition("rules", DisableParallelization = true)]
 public class Rules {
 	static Rules() {
-		var dir = Path.Combine(Path.GetTempPath(), "wmm-rules-" + Guid.NewGuid().ToString("N"));
+		var dir = Path.Combine(Path.GetTempPath(), "wmm-rules");
+		if (Directory.Exists(dir)) Directory.Delete(dir, true);
 		Directory.CreateDirectory(dir);
 		Directory.SetCurrentDirectory(dir);
 		if (TextManager.I == null) new GameObject("TextManager").AddComponent<TextManager>();

@@ -9,7 +9,6 @@ using System.Linq;
 namespace UnityEngine {
 	public static class Time {
 		public static float time;
-		public static float deltaTime;
 	}
 
 	public enum KeyCode { Escape }
@@ -30,7 +29,7 @@ namespace UnityEngine {
 
 	// Kept in PlayerPrefs.txt in the working folder, one "name=value" a line.
 	public static class PlayerPrefs {
-		public const string File = "PlayerPrefs.txt";
+		const string File = "PlayerPrefs.txt";
 		static Dictionary<string, string> values;
 
 		static Dictionary<string, string> Values {

@@ -131,7 +131,6 @@ namespace UnityEngine {
 		public static void Frame(float dt) {
 			frame++;
 			Time.time += dt;
-			Time.deltaTime = dt;
 			Input.Next();
 			for (bool any = true; any; ) {
 				any = false;

@@ -187,9 +187,6 @@ namespace UnityEngine {
 			return new Vector3(p.x / localScale.x, p.y / localScale.y, p.z / localScale.z);
 		}
 
-		public int childCount { get { return children.Count; } }
-		public Transform GetChild(int i) { return children[i]; }
-
 		public Transform Find(string n) {
 			foreach (var t in children) {
 				if (t.name == n) return t;
