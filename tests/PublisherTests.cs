@@ -77,11 +77,15 @@ public class PublisherTests {
 
 	[Fact]
 	public void TheBannerShowsInGameAndOnQuitButNeverAfterAPurchase() {
-		using (var g = new Game()) {
+		using (var g = new Game(BonusTests.Unlocked)) {
 			Assert.Contains("Plugin: interstitial preloaded: ADMOB_INTERSTITIAL_ID", g.Said);
 			Assert.DoesNotContain("banner", g.Said);
 			g.Level();
 			Assert.Contains("Plugin: banner shown: ADMOB_ANDROID_PHONE_BANNER_ID", g.Output.ToString());
+			g.Do("key s");
+			Assert.Contains("Plugin: banner hidden", g.Said);
+			g.Do("tap Close");
+			Assert.Contains("Plugin: banner shown", g.Said);
 			g.Do("key escape", "tap Home");
 			Assert.Contains("Plugin: banner hidden", g.Said);
 			g.Do("key escape");
