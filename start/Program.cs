@@ -148,8 +148,8 @@ public static class Program {
 		if (icon != null) s += ": " + icon.GetComponent<UISprite>().spriteName;
 		var inactive = b.GetComponent<Inactive>();
 		if (inactive != null && inactive.enabled && !inactive.state) s += " (locked)";
-		var lk = b.GetComponent<PressMe>();
-		if (lk != null && !lk.is_active) s += " (grey)";
+		var press = b.GetComponent<PressMe>();
+		if (press != null && !press.is_active) s += " (grey)";
 		foreach (Transform t in b.transform) {
 			if (t.name.StartsWith("Lock") && t.gameObject.activeSelf) s += " (locked)";
 		}
@@ -173,8 +173,7 @@ public static class Program {
 			var sprite = t.GetComponent<UISprite>();
 			if (t.name == "Line" && sprite != null && sprite.alpha > 0.1f && t.localScale.x > 80) {
 				var u = t.localRotation * new Vector3(1, 0, 0);
-				Console.WriteLine("line " + Cell(t.localPosition + u * (t.localScale.x - 40)) + " - " + Cell(t.localPosition + u * 40)
-					+ (sprite.color.g < 0.3f && sprite.color.r > 0.7f ? " (red)" : ""));
+				Console.WriteLine("line " + Cell(t.localPosition + u * (t.localScale.x - 40)) + " - " + Cell(t.localPosition + u * 40));
 			}
 			var ninja = t.GetComponent<Ninja>();
 			if (ninja != null && t.gameObject.FindFirst<UISprite>().alpha > 0.1f) {

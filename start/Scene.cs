@@ -126,7 +126,7 @@ public static class Scene {
 		rp.self_destruct_on_load = false;
 		rp.doPlace = false;
 		right.AddComponent<Sprites>().images = Frames("tape", 4);
-		Obj("Align", tape).transform.localScale = new Vector3(1, 1, 1);
+		Obj("Align", tape);
 		var highlight = Sprite(prefabs, "Highlight", "highlight").gameObject;
 
 		// Language's Start fills the flags that Home's Start reads: it comes first.
