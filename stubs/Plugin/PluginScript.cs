@@ -4,7 +4,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 
@@ -143,23 +142,12 @@ public class PluginScript : MonoBehaviour {
 	Dictionary<string, string> saved;
 
 	Dictionary<string, string> Saved {
-		get {
-			if (saved == null) {
-				saved = new Dictionary<string, string>();
-				if (File.Exists(CloudFile)) {
-					foreach (var line in File.ReadAllLines(CloudFile)) {
-						int i = line.IndexOf('=');
-						if (i > 0) saved[line.Substring(0, i)] = line.Substring(i + 1);
-					}
-				}
-			}
-			return saved;
-		}
+		get { return saved ?? (saved = KeptFile.Load(CloudFile)); }
 	}
 
 	void Save(string name, string value) {
 		Saved[name] = value;
-		File.WriteAllLines(CloudFile, saved.Select(kv => kv.Key + "=" + kv.Value));
+		KeptFile.Save(CloudFile, saved);
 	}
 
 	public void saveIntForCloud(string name, int v) { Save(name, "" + v); }

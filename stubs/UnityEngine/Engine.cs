@@ -27,23 +27,31 @@ namespace UnityEngine {
 		public static bool GetKeyUp(KeyCode key) { return GetKeyUp(key.ToString().ToLower()); }
 	}
 
-	// Kept in PlayerPrefs.txt in the working folder, one "name=value" a line.
+	// A file of "name=value" lines in the working folder, as the stand-ins keep their values.
+	internal static class KeptFile {
+		internal static Dictionary<string, string> Load(string file) {
+			var values = new Dictionary<string, string>();
+			if (System.IO.File.Exists(file)) {
+				foreach (var line in System.IO.File.ReadAllLines(file)) {
+					int i = line.IndexOf('=');
+					if (i > 0) values[line.Substring(0, i)] = line.Substring(i + 1);
+				}
+			}
+			return values;
+		}
+
+		internal static void Save(string file, Dictionary<string, string> values) {
+			System.IO.File.WriteAllLines(file, values.Select(kv => kv.Key + "=" + kv.Value));
+		}
+	}
+
+	// Kept in PlayerPrefs.txt in the working folder.
 	public static class PlayerPrefs {
 		const string File = "PlayerPrefs.txt";
 		static Dictionary<string, string> values;
 
 		static Dictionary<string, string> Values {
-			get {
-				if (values != null) return values;
-				values = new Dictionary<string, string>();
-				if (System.IO.File.Exists(File)) {
-					foreach (var line in System.IO.File.ReadAllLines(File)) {
-						int i = line.IndexOf('=');
-						if (i > 0) values[line.Substring(0, i)] = line.Substring(i + 1);
-					}
-				}
-				return values;
-			}
+			get { return values ?? (values = KeptFile.Load(File)); }
 		}
 
 		public static int GetInt(string key, int defaultValue) {
@@ -58,7 +66,7 @@ namespace UnityEngine {
 		public static void SetInt(string key, int value) { SetString(key, "" + value); }
 		public static void SetString(string key, string value) {
 			Values[key] = value;
-			System.IO.File.WriteAllLines(File, values.Select(kv => kv.Key + "=" + kv.Value));
+			KeptFile.Save(File, values);
 		}
 	}
 
