@@ -7,12 +7,6 @@ public class BonusTests {
 	// Levels won and tutorials done, as a player who got there has them kept.
 	public static readonly string[] Unlocked = { "Level=6", "tuto_1=1", "tuto_2=1", "tuto_3=1", "tuto_-1=1" };
 
-	static IEnumerable<(int, int)> Path(Screen s, string w) {
-		var c = s.Find(w);
-		int dx = System.Math.Sign(c[2] - c[0]), dy = System.Math.Sign(c[3] - c[1]);
-		return Enumerable.Range(0, w.Length).Select(k => (c[0] + k * dx, c[1] + k * dy));
-	}
-
 	[Fact]
 	public void RevealFirstMarksTheFirstLetterOfThreeWords() {
 		using (var g = new Game(Unlocked)) {
@@ -20,7 +14,7 @@ public class BonusTests {
 			Assert.Contains("Bonus Reveal First (grey)", g.Do("key r").Lines[1]);
 			var e = g.Do("wait 4");
 			var marked = Enumerable.Range(0, s.H).SelectMany(y => Enumerable.Range(0, s.W).Where(x => e.Mark(x, y) == '+').Select(x => (x, y)));
-			Assert.Equal(s.Words.Take(3).Select(w => Path(s, w).First()).OrderBy(c => c), marked.OrderBy(c => c));
+			Assert.Equal(s.Words.Take(3).Select(w => s.Cells(w).First()).OrderBy(c => c), marked.OrderBy(c => c));
 			Assert.DoesNotContain("(grey)", e.Lines[1]);
 			g.Quit();
 			Assert.Equal("4", g.Prefs()["Bonus Reveal First"]);
@@ -63,7 +57,7 @@ public class BonusTests {
 		using (var g = new Game(Unlocked)) {
 			var s = g.Level();
 			g.Do(s.Drag(s.Words[0]));
-			var used = new HashSet<(int, int)>(s.Words.Skip(1).SelectMany(w => Path(s, w)));
+			var used = new HashSet<(int, int)>(s.Words.Skip(1).SelectMany(w => s.Cells(w)));
 			var e = g.Do("key d", "wait 3");
 			for (int y = 0; y < s.H; y++) for (int x = 0; x < s.W; x++) Assert.Equal(!used.Contains((x, y)), e.Mark(x, y) == '.');
 			Assert.Contains("Bonus Density (grey)", g.Do("key d", "wait 4").Lines[1]);

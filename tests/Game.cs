@@ -123,6 +123,13 @@ public class Screen {
 		return file.Skip(i + 1).Take(int.Parse(file[i])).ToArray();
 	}
 
+	// The cells of a word, first to last.
+	public (int, int)[] Cells(string word) {
+		var c = Find(word);
+		int dx = Math.Sign(c[2] - c[0]), dy = Math.Sign(c[3] - c[1]);
+		return Enumerable.Range(0, word.Length).Select(k => (c[0] + k * dx, c[1] + k * dy)).ToArray();
+	}
+
 	public string Drag(string word, bool backwards = false) {
 		var c = Find(word);
 		return "drag " + (backwards ? c[2] + " " + c[3] + " " + c[0] + " " + c[1] : string.Join(" ", c));

@@ -35,13 +35,12 @@ public class TutorialTests {
 			var s = g.Level();
 			Assert.Null(At(s, "hand"));
 			Assert.Equal("buttons: Pause, Shop (locked), Bonus Reveal First (locked), Bonus Ninja (locked), Bonus Density (locked)", s.Lines[1]);
-			var paths = s.Words.Select(s.Find).ToArray();
+			var paths = s.Words.Select(s.Cells).ToArray();
 			for (int i = 0; i < 4; i++) {
 				var h = At(g.Do(i == 0 ? "wait 4" : "wait 0.7"), "hand at ");
 				if (h == null) continue;
 				var xy = h.Substring(8).Split(',').Select(int.Parse).ToArray();
-				Assert.Contains(paths, c => (xy[0] - c[0]) * (c[3] - c[1]) == (xy[1] - c[1]) * (c[2] - c[0])
-					&& System.Math.Min(c[0], c[2]) <= xy[0] && xy[0] <= System.Math.Max(c[0], c[2]) && System.Math.Min(c[1], c[3]) <= xy[1] && xy[1] <= System.Math.Max(c[1], c[3]));
+				Assert.Contains(paths, p => p.Contains((xy[0], xy[1])));
 			}
 			g.Do("tap Bonus Ninja");
 			Assert.DoesNotContain("Sound: ninja", g.Said);
