@@ -21,25 +21,53 @@ public static class Program {
 				Engine.Run(1);
 				break;
 			case "drag":
-				var c = arg.Split(' ').Select(int.Parse).ToArray();
-				Drag(c[0], c[1], c[2], c[3]);
+				var c = arg.Split(' ');
+				if (c.Length != 4 || !c.All(k => int.TryParse(k, out _))) goto default;
+				Drag(int.Parse(c[0]), int.Parse(c[1]), int.Parse(c[2]), int.Parse(c[3]));
 				break;
 			case "key":
 				Engine.PressKey(arg);
 				Engine.Run(1);
 				break;
 			case "wait":
-				Engine.Run(float.Parse(arg, CultureInfo.InvariantCulture));
+				float seconds;
+				if (!float.TryParse(arg, NumberStyles.Float, CultureInfo.InvariantCulture, out seconds)) goto default;
+				Engine.Run(seconds);
+				break;
+			// What the Unity editor does: a developer adds AutoPlay to the Grid of the game on screen.
+			case "autoplay":
+				if (Shows(InGame.I.gameObject)) Grid.I.gameObject.AddComponent<AutoPlay>();
+				else Console.WriteLine("no game on screen");
+				Engine.Run(1);
+				break;
+			case "translation":
+				Translation();
+				break;
+			// The app goes to the background and comes back.
+			case "background":
+				Engine.ApplicationPause(true);
+				Engine.ApplicationPause(false);
+				Engine.Run(1);
 				break;
 			case "quit":
 				return;
 			case "":
 				continue;
 			default:
-				Console.WriteLine("commands: tap NAME, drag X0 Y0 X1 Y1, key K, wait S, quit");
+				Console.WriteLine("commands: tap NAME, drag X0 Y0 X1 Y1, key K, wait S, autoplay, translation, background, quit");
 				continue;
 			}
 			if (!Engine.quitting) Print();
+		}
+	}
+
+	// Runs the scene's translation check, a language a frame, and prints its figures.
+	static void Translation() {
+		var t = GameObject.Find("Test_Traduction").GetComponent<Test_Traduction>();
+		t.RunTest();
+		Engine.Run(1);
+		for (int i = 0; i < t.langs.Length; i++) {
+			Console.WriteLine(t.langs[i] + ": " + t.tests[i] + "% (" + t.errors[i] + " errors of " + t.totals[i] + ")");
 		}
 	}
 
@@ -129,7 +157,7 @@ public static class Program {
 		Console.WriteLine("=== " + (Shows(a.current) ? a.current.name : "-") + (a.popup != null ? " + " + a.popup.name : "") + " ===");
 		var shown = a.scenes.Where(Shows).ToList();
 		var buttons = All<RunClick>().Select(r => r.gameObject).Distinct()
-			.Where(b => shown.Contains(Root(b.transform)) && TakesTouch(b) && OnScreen(b.transform));
+			.Where(b => TakesTouch(b) && OnScreen(b.transform));
 		Console.WriteLine("buttons: " + string.Join(", ", buttons.Select(Button)));
 		var labels = All<UILabel>().Where(l => l.enabled && l.alpha >= Inactive.MIN_ALPHA && shown.Contains(Root(l.transform)) && OnScreen(l.transform)
 			&& l.text != "" && l.gameObject.FindParent<Grid>() == null)

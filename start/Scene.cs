@@ -268,7 +268,8 @@ public static class Scene {
 			a.spriteNames.AddRange(sprites);
 			return a;
 		}
-		th.shared = Atlas("Shared", "flag_en", "flag_fr", "arrow", "hand", "slash1.278.60.0.0.0.0");
+		th.shared = Atlas("Shared", "flag_da", "flag_de", "flag_el", "flag_en", "flag_es", "flag_fi", "flag_fr", "flag_it", "flag_nl",
+			"flag_pt", "flag_sv", "flag_ru", "arrow", "hand", "slash1.278.60.0.0.0.0");
 		th.themes = new[] { Atlas("Standard", "button", "cell", "star"), Atlas("Sunrise", "button", "cell", "star") };
 		th.themes_hd = new[] { Atlas("Standard HD", "button"), Atlas("Sunrise HD", "button") };
 		th.texture1 = texture1;

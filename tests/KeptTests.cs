@@ -1,5 +1,6 @@
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -27,6 +28,26 @@ public class KeptTests {
 	}
 
 	[Fact]
+	public void AutoPlayFindsEveryWordAndWinsNothing() {
+		using (var g = new Game()) {
+			var s = g.Level();
+			var e = g.Do("autoplay", "wait 60");
+			Assert.Equal("InGame", e.Name);
+			Assert.All(s.Words, w => Assert.True(e.Has(w + " (dim)")));
+		}
+	}
+
+	[Fact]
+	public void TranslationPrintsAFigurePerLanguage() {
+		using (var g = new Game()) {
+			g.Do("translation");
+			var figures = g.Said.Split('\n').Where(l => Regex.IsMatch(l, @"^[a-z]+: \d")).ToArray();
+			Assert.Equal(22, figures.Length);
+			Assert.All(figures, l => Assert.EndsWith(": 100% (0 errors of 29)", l.TrimEnd('\r')));
+		}
+	}
+
+	[Fact]
 	public void F9WritesTheFirstScreenshotNumberNotTaken() {
 		using (var g = new Game()) {
 			File.WriteAllText(Path.Combine(g.Dir, "screenshot1.png"), "taken");
@@ -42,31 +63,6 @@ public class KeptTests {
 
 [Collection("rules")]
 public class KeptRules {
-	[Fact]
-	public void AutoPlayFindsEveryWordAndWinsNothing() {
-		Rules.NewScene();
-		Preview.I.RestoreIngame();
-		InGame.I.MakeLevel();
-		Automata.I.Show(InGame.I);
-		Engine.Run(1);
-		Grid.I.gameObject.AddComponent<AutoPlay>().fast = true;
-		Engine.Run(10);
-		Assert.Equal(InGame.I.words.OrderBy(w => w), InGame.I.words_found.OrderBy(w => w));
-		Assert.True(InGame.I.has_won);
-		Assert.Null(Automata.I.popup);
-	}
-
-	[Fact]
-	public void TranslationCheckScoresEveryLanguage() {
-		Rules.NewScene();
-		var t = GameObject.Find("Test_Traduction").GetComponent<Test_Traduction>();
-		t.RunTest();
-		Engine.Run(1);
-		Assert.Equal(t.langs.Length, t.tests.Length);
-		Assert.All(t.tests, v => Assert.Equal(100f, v));
-		Assert.All(t.totals, n => Assert.Equal(29, n));
-	}
-
 	[Fact]
 	public void SmartRandomDoesNotRepeatWithinItsHistory() {
 		var r = new SmartRandom(5);

@@ -29,7 +29,7 @@ public class MenuTests {
 			Assert.Contains("Language: flag_fr", g.Screen.Lines[1]);
 			Assert.Contains(g.Do("key l", "tap About").Lines, l => l.StartsWith("Words MishMash est un jeu"));
 			g.Do("tap Close", "key l");
-			Assert.True(g.Screen.Has("News"));
+			Assert.True(g.Screen.Has("Actualités"));
 			var fr = File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "Resources", "Levels", "fr.txt"));
 			var s = g.Do("tap Close", "tap Play", "tap Normal", "wait 1");
 			Assert.All(s.Words, w => Assert.Contains(w, fr));
@@ -37,6 +37,8 @@ public class MenuTests {
 			foreach (var lg in Language.langs) {
 				var e = g.Do("key l", "tap " + lg);
 				Assert.Contains("Language: flag_" + lg, e.Lines[1]);
+				var texts = File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "Resources", "Languages", "string-" + lg + ".txt"));
+				Assert.True(e.Has(texts[Array.IndexOf(texts, "msgid \"play\"") + 1].Substring(8).TrimEnd('"')));
 				Assert.Equal(lg == "ru" ? "font: Font Text Cyrillic" : lg == "el" ? "font: Font Text Greek" : "font: Font Text Latin", e.Lines.Last());
 				Assert.Equal(lg, g.Prefs()["Lang"]);
 			}
@@ -120,10 +122,11 @@ public class MenuRules {
 		Rules.Init();
 		Assert.True(TextManager.LoadLanguage("string-fr"));
 		Assert.Equal("Vous aimez Words MishMash ?\nDonnez-lui une note !", TextManager.GetText("ask_rate"));
-		Assert.Contains("\\\"Words MishMash\\\"", TextManager.GetText("share_msg"));
-		Assert.Equal("News", TextManager.GetText("news"));
+		Assert.Equal("Je joue à « Words MishMash », un jeu de mots cachés. Essaie-le !", TextManager.GetText("share_msg"));
 		Assert.Equal("no_such_id", TextManager.GetText("no_such_id"));
 		Assert.False(TextManager.LoadLanguage("string-xx"));
+		Assert.False(TextManager.LoadLanguage(null));
+		Assert.Equal("News", TextManager.GetText("news"));
 		TextManager.I.SetLanguage("en");
 	}
 

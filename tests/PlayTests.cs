@@ -1,5 +1,6 @@
 using System.Collections;
 using System.Linq;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -62,14 +63,14 @@ public class PlayTests {
 			var next = g.Do("tap Next", "wait 1");
 			Assert.Equal("InGame", next.Name);
 			Assert.NotEqual(s.Rows, next.Rows);
-			Assert.Equal("InGame + EndGame", g.Do("tap ForceWin", "wait 1").Name);
+			Assert.True(g.Do("wait 190", "tap ForceWin", "wait 6").Has("stars: 0 of 3"));
 			g.Do("key p", "wait 1");
 			Assert.Equal("InGame + EndGame", g.Do("key w", "wait 1").Name);
 			g.Quit();
 			var p = g.Prefs();
 			Assert.Equal("3", p["Level"]);
-			Assert.Equal("9", p["AccStars"]);
-			Assert.Equal("12", p["Money"]);
+			Assert.Equal("6", p["AccStars"]);
+			Assert.Equal("9", p["Money"]);
 		}
 	}
 
@@ -82,6 +83,17 @@ public class PlayTests {
 			Assert.True(g.Do("tap Continue").Has("00:06"));
 			g.Do("tap Shop", "wait 5");
 			Assert.True(g.Do("tap Close").Has("00:07"));
+		}
+	}
+
+	[Fact]
+	public void TheAppGoingToTheBackgroundPausesAGame() {
+		using (var g = new Game()) {
+			g.Level();
+			var s = g.Do("background");
+			Assert.Equal("InGame + Pause", s.Name);
+			var clock = s.Lines.Single(l => Regex.IsMatch(l, @"^\d\d:\d\d$"));
+			Assert.True(g.Do("wait 5").Has(clock));
 		}
 	}
 
@@ -157,18 +169,6 @@ public class PlayRules {
 		foreach (var (t, n) in new[] { (0f, 3), (59.9f, 3), (60f, 2), (119.9f, 2), (120f, 1), (180f, 0), (1000f, 0) }) {
 			Assert.Equal(n, Rules.Call(end, "NbStars", t));
 		}
-	}
-
-	[Fact]
-	public void TheAppPausingInAGamePausesIt() {
-		Rules.NewScene();
-		InGame.I.MakeLevel();
-		Automata.I.Show(InGame.I);
-		Engine.Run(1);
-		Engine.ApplicationPause(true);
-		Engine.Run(1);
-		Assert.Equal(Pause.I.gameObject, Automata.I.popup);
-		Assert.True(Clock.I.timer.paused);
 	}
 
 	[Fact]

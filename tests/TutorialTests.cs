@@ -34,7 +34,7 @@ public class TutorialTests {
 		using (var g = new Game()) {
 			var s = g.Level();
 			Assert.Null(At(s, "hand"));
-			Assert.Equal("buttons: Pause, Shop (locked), Bonus Reveal First (locked), Bonus Ninja (locked), Bonus Density (locked)", s.Lines[1]);
+			Assert.Equal("buttons: Pause, Shop (locked), Bonus Reveal First (locked), Bonus Ninja (locked), Bonus Density (locked), SwapTheme, ForceWin", s.Lines[1]);
 			var paths = s.Words.Select(s.Cells).ToArray();
 			for (int i = 0; i < 4; i++) {
 				var h = At(g.Do(i == 0 ? "wait 4" : "wait 0.7"), "hand at ");

@@ -99,7 +99,7 @@ public class EndGame : MonoBehaviour {
 			}
 		}
 
-		int nb_stars = 3-lost_stars;
+		int nb_stars = Mathf.Max(0, 3-lost_stars);
 		Pref.I.Money.Value += 1+nb_stars;
 		if (lost_stars == 0) {
 			Sounds.I.victoire.P();
