@@ -36,7 +36,14 @@ public static class Scene {
 
 	static GameObject Button(GameObject parent, string name, string id, float x, float y) {
 		var b = Sprite(parent, name, "button", x, y).gameObject;
-		if (id != null) Label(b, "Label", id);
+		if (id != null) {
+			Label(b, "Label", id);
+			// The background in three parts that BG_Button lays out around the label.
+			Sprite(b, "Left", "button_left");
+			Sprite(Obj("Center Rotate", b), "Center", "button_center");
+			Sprite(b, "Right", "button_right");
+			b.AddComponent<BG_Button>();
+		}
 		return b;
 	}
 
@@ -54,7 +61,8 @@ public static class Scene {
 		return f;
 	}
 
-	// A screen: its own layer, a camera, and a title whose Scale gives the screen its Anim.
+	// A screen: its own layer, a camera with its UI panel, whose AlphaAppear gives the screen its Anim, and a title
+	// that comes in with Scale and MoveFrom.
 	static GameObject Screen<T>(string name, int layer, string title) where T : Component {
 		var s = new GameObject(name);
 		s.layer = layer;
@@ -62,8 +70,18 @@ public static class Scene {
 		var cam = Obj("Camera", s);
 		cam.AddComponent<Camera>();
 		cam.AddComponent<UICamera>();
+		cam.AddComponent<CameraRatio>();
+		var ui = Obj("Panel", cam);
+		ui.AddComponent<UIPanel>();
+		ui.AddComponent<AlphaAppear>();
 		var panel = Obj("Panel", s);
-		if (title != null) Label(panel, "Title", title, 0, 880).AddComponent<Scale>();
+		if (title != null) {
+			var t = Label(panel, "Title", title, 0, 880);
+			t.AddComponent<Scale>();
+			var move = t.AddComponent<MoveFrom>();
+			move.from = new Vector3(0, 1000, 0);
+			move.Length = 0.5f;
+		}
 		return s;
 	}
 
@@ -110,6 +128,7 @@ public static class Scene {
 		var line = Obj("Line", prefabs);
 		line.AddComponent<Line>();
 		line.AddComponent<UISprite>().spriteName = "line";
+		line.AddComponent<AlphaAppear>();
 		var ninja = Obj("Ninja", prefabs);
 		ninja.AddComponent<Ninja>();
 		var slash = Psd(ninja, "Slash", "slash1.278.60.0.0.0.0", false);
@@ -117,6 +136,7 @@ public static class Scene {
 		var word = Obj("Word", prefabs);
 		word.AddComponent<Word>();
 		Text(word, "Label", "");
+		word.AddComponent<AlphaAppear>();
 		var tape = Obj("Blindfold", prefabs);
 		tape.AddComponent<Blindfold>();
 		foreach (var part in new[] { "Left", "Center", "Right" }) Sprite(tape, part, "tape_" + part.ToLower()).alpha = 0;
@@ -166,8 +186,10 @@ public static class Scene {
 		var shop_button = Button(hud, "Shop", null, 480, -50);
 		shop_button.AddComponent<Inactive>();
 		Text(shop_button, "Label", "0");
-		Obj("Clock", hud, 320, -50).AddComponent<Clock>();
-		Text(hud.transform.Find("Clock").gameObject, "Label", "00:00");
+		var clock = Obj("Clock", hud, 0, -50);
+		clock.AddComponent<Clock>();
+		clock.AddComponent<CenterMe>();
+		Text(clock, "Label", "00:00");
 		foreach (var n in new[] { "Bonus Reveal First", "Bonus Show All", "Bonus Ninja", "Bonus Density" }) {
 			var b = Obj(n, hud);
 			b.AddComponent<Bonus>();

@@ -109,6 +109,7 @@ public class PlayTests {
 			g.Do("tap Pause");
 			Assert.Contains("nothing to tap: Pause", g.Said);
 			Assert.Equal("Home", g.Do("tap Home").Name);
+			Assert.DoesNotContain("Play", g.Do("key l").Lines[1]);
 		}
 	}
 }

@@ -70,7 +70,7 @@ public class Automata : MonoBehaviour {
 		System.Action after = () => {
 			if (previous != null) SetState(previous, false);
 
-			if (current != null) {
+			if (current != null && popup == null) {
 				active_layer = current.layer;
 				SuckLess.Get<UICamera>(current, "Camera").eventReceiverMask = 1 << active_layer;
 			}
