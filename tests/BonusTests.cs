@@ -114,6 +114,20 @@ public class BonusRules {
 	}
 
 	[Fact]
+	public void ANewLevelKeepsNoDensityOfTheLastOne() {
+		Rules.Init();
+		Rules.Clear();
+		var ig = Rules.Board(new[] { "CAT" }, "CAT", "XXX");
+		var cat = new GameObject("CAT").AddComponent<Word>();
+		cat.txt = "CAT";
+		new GameObject("Word List").AddComponent<WordList>().words.Add(cat);
+		ig.ComputeDensity();
+		Assert.Equal(1, ig.max_density);
+		ig.Clean();
+		Assert.Equal(0, ig.max_density);
+	}
+
+	[Fact]
 	public void BuyingTakesThePriceOrSaysNotEnoughCoins() {
 		Rules.Init();
 		var hud = new GameObject("HUD").AddComponent<HUD>();

@@ -39,11 +39,12 @@ public class KeptTests {
 
 	[Fact]
 	public void TranslationPrintsAFigurePerLanguage() {
-		using (var g = new Game()) {
-			g.Do("translation");
+		using (var g = new Game("Lang=fr")) {
+			var s = g.Do("translation");
 			var figures = g.Said.Split('\n').Where(l => Regex.IsMatch(l, @"^[a-z]+: \d")).ToArray();
 			Assert.Equal(22, figures.Length);
-			Assert.All(figures, l => Assert.EndsWith(": 100% (0 errors of 29)", l.TrimEnd('\r')));
+			Assert.All(figures, l => Assert.EndsWith(Language.langs.Contains(l.Split(':')[0]) ? ": 100% (0 errors of 29)" : "% (27 errors of 29)", l.TrimEnd('\r')));
+			Assert.True(s.Has("Jouer"));
 		}
 	}
 

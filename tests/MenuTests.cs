@@ -103,6 +103,9 @@ public class MenuTests {
 	[Fact]
 	public void BackKeyAndShortcutsGoToTheScreenOnTop() {
 		using (var g = new Game()) {
+			g.Do("key l", "tap About", "wait 1");
+			Assert.Equal("Home + About", g.Do("key p").Name);
+			g.Do("tap Close");
 			Assert.Equal("Home + Language", g.Do("key l").Name);
 			Assert.Equal("Home", g.Do("key escape").Name);
 			Assert.Equal("Home + Difficulty", g.Do("key p").Name);

@@ -29,6 +29,8 @@ public class PlayTests {
 			Assert.True(e.Has(a + " (dim)") && e.Has(b + " (dim)"));
 			Assert.True(char.IsLower(e.Letter(c[0], c[1])) && char.IsLower(e.Letter(c[2], c[3])));
 			Assert.True(e.Has("line " + c[2] + "," + c[3] + " - " + c[0] + "," + c[1]));
+			g.Do(s.Drag(a, true));
+			Assert.Contains("Sound: hiss", g.Said);
 			g.Quit();
 			Assert.Equal("2", g.Prefs()["AccWords"]);
 			Assert.Equal("" + (a.Length + b.Length), g.Prefs()["AccLetters"]);

@@ -68,6 +68,7 @@ public class Test_Traduction : MonoBehaviour
 
 			yield return 0;
 		}
+		TextManager.I.SetLanguage(Pref.I.Lang.Value);
 	}
 
 	private void Test(int i, string lg) {
@@ -90,7 +91,7 @@ public class Test_Traduction : MonoBehaviour
 
 	private void EveryFieldsExists(int i) {
 		foreach (string f in fields) {
-			var text = TextManager.GetText(f.ToLower());
+			var text = TextManager.GetExactText(f.ToLower());
 
 			if (text == null) {
 				Debug.LogError("[TEST] " + f + " has no translation in " + TextManager.I.lang);

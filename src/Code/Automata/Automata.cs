@@ -97,6 +97,8 @@ public class Automata : MonoBehaviour {
 
 		popup = p;
 
+		var closing = popup.GetComponent<AfterTween> ();
+		if (closing != null) { Destroy (closing); SuckLess.Get (popup, "Camera").active = false; }
 		SetState (popup, true);
 		if (current != null) SuckLess.Get<UICamera> (current, "Camera").eventReceiverMask = 0;
 		active_layer = popup.layer;
@@ -113,7 +115,7 @@ public class Automata : MonoBehaviour {
 
 		System.Action after = () => {
 			SetState(p, false);
-			if (current != null) {
+			if (current != null && popup == null) {
 				active_layer = current.layer;
 				if (activateCurrent) SuckLess.Get<UICamera> (current, "Camera").eventReceiverMask = 1 << active_layer;
 			}

@@ -147,6 +147,7 @@ public class InGame : MonoBehaviour {
 		cells = new Cell[0, 0];
 		w = -1;
 		h = -1;
+		max_density = 0;
 		if (words_found != null)
 			words_found.Clear();
 		if (wordlist != null)
@@ -320,7 +321,7 @@ public class InGame : MonoBehaviour {
 		foreach(string w in words) {
 			if (w == p)
 				return p;
-			if (w == rp)
+			if (w == rp && !words_found.Contains(rp))
 				return rp;
 		}
 		return null;

@@ -107,6 +107,7 @@ public class TextManager: MonoBehaviour {
 		string realname = "Languages/"+filename;
 		TextAsset textFile = (TextAsset) Resources.Load(realname, typeof(TextAsset));
 		if (textFile == null) {
+			textTable = null;
 			return false;
 		}
 		
@@ -164,6 +165,10 @@ public class TextManager: MonoBehaviour {
 		text = GetExactText(en_textTable, id);
 		if (text != null) return text;
 		return id;
+	}
+
+	public static string GetExactText(string id) {
+		return GetExactText(textTable, id);
 	}
 
 	static string GetExactText(Hashtable table, string id) {
