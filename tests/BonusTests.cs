@@ -25,6 +25,7 @@ public class BonusTests {
 	public void ShowAllTakesTheTapeOffThreeWordsInHardMode() {
 		using (var g = new Game(Unlocked)) {
 			Assert.DoesNotContain("Bonus Show All", g.Level().Lines[1]);
+			g.Do("key f");
 			g.Do("key escape", "tap Home", "tap Play", "tap Hard", "wait 1");
 			var taped = g.Screen.Lines.Count(l => l == "(taped)");
 			Assert.InRange(taped, 5, 7);

@@ -20,6 +20,8 @@ public class PublisherTests {
 			g.Start();
 			Assert.DoesNotContain("signed in", g.Said);
 			Assert.True(g.Do("tap GoogleSign").Has("Log in"));
+			g.Do("tap Close", "key l", "tap fr");
+			Assert.True(g.Do("tap GoogleSign").Has("Connexion"));
 		}
 	}
 

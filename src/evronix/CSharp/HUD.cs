@@ -52,6 +52,8 @@ public class HUD : MonoBehaviour {
 			D.track("HUD/Bonus/ShowAll");
 			if (inactive(bonus_showall))
 				return;
+			if (Loader.difficulty != Diff.HARD)
+				return;
 			if (!bonuses[1].Use())
 				return;
 			StartCoroutine(Bonus_Reveal());

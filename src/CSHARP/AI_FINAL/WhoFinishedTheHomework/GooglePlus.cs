@@ -47,6 +47,7 @@ public class GooglePlus : MonoBehaviour {
 		MyEventHandler.eventGameServices_onSignInSucceeded += this.switchGPGS_state;
 		MyEventHandler.eventGameServices_onSignInCanceled += this.switchGPGS_state;
 		MyEventHandler.eventGameServices_onSignInFailed += this.switchGPGS_state;
+		Pref.I.Lang.OnChange += lg => switchGPGS_state();
 		
 		switchGPGS_state ();
 	}
