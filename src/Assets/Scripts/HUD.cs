@@ -98,7 +98,7 @@ public class HUD : MonoBehaviour {
 		int bkl = 221;
 		int nnj = 329;
 		int dns = 434;
-		if (Loader.difficulty == Loader.Facilidade) {
+		if (Loader.difficulty == Diff.EASY) {
 			nnj = (clxl + dns) / 2;
 			var c = 20;
 			clxl = clxl + c;

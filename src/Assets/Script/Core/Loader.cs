@@ -3,7 +3,6 @@ using System.Collections;
 using System.IO;
 
 public class Loader {
-	public const Diff Facilidade = Diff.EASY;
 	public static Diff difficulty;
 	public static string loaded_language;
 	public static Level[] levels;
