@@ -8,10 +8,10 @@ public class Ads : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		bool success = Automata.I.current == InGame.I.gameObject   &&   Automata.I.popup != Shop.I.gameObject;
-		success = success	||  Automata.I.popup == Quit.I.gameObject;
+		bool show = Automata.I.current == InGame.I.gameObject   &&   Automata.I.popup != Shop.I.gameObject;
+		show = show	||  Automata.I.popup == Quit.I.gameObject;
 
-		if (success) {
+		if (show) {
 			D.ShowAds(0);
 		} else {
 			D.HideAds();

@@ -38,9 +38,9 @@ public class Difficulty : MonoBehaviour {
 		hard_explain.SetAlpha(0);
 		
 		Pref.I.Level.OnChange += (int v) => {
-			var enabled = v <= 5;
-			hard_lock.active = enabled;
-			hard.SetAlpha( enabled ? 0.5f : 1);
+			var locked = v <= 5;
+			hard_lock.active = locked;
+			hard.SetAlpha( locked ? 0.5f : 1);
 		};
 		Pref.I.Level.Refresh();
 	}

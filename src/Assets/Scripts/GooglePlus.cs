@@ -33,9 +33,9 @@ public class GooglePlus : MonoBehaviour {
 		GPGS_on = GameObject.Find("GoogleSign").transform.Find("On").gameObject;
 		GPGS_off = GameObject.Find("GoogleSign").transform.Find("Off").gameObject;
 		this.Find("Connection").OnClick().Run += () => {
-			var stay = D.HasGameCenter();
-			D.track("GooglePlus/"+(stay?"LogOut":"LogIn"));
-			D.GameCenterLog(!stay);
+			var signed_in = D.HasGameCenter();
+			D.track("GooglePlus/"+(signed_in?"LogOut":"LogIn"));
+			D.GameCenterLog(!signed_in);
 		};
 		
 		if (Pref.I.firstLaunch.Value == true && !D.HasGameCenter()) {

@@ -94,21 +94,21 @@ public class HUD : MonoBehaviour {
 	}
 
 	void Update () {
-		int clxl = 100;
-		int bkl = 221;
-		int nnj = 329;
-		int dns = 434;
+		int reveal_x = 100;
+		int showall_x = 221;
+		int ninja_x = 329;
+		int density_x = 434;
 		if (Loader.difficulty == Diff.EASY) {
-			nnj = (clxl + dns) / 2;
+			ninja_x = (reveal_x + density_x) / 2;
 			var c = 20;
-			clxl = clxl + c;
-			dns = dns - c;
-			bkl = -200;
+			reveal_x = reveal_x + c;
+			density_x = density_x - c;
+			showall_x = -200;
 		}
-		bonus_reveal.Get<PSD_Import>("On").spriteName = "x.107.92.0.0." + clxl + ".125";
-		bonus_showall.Get<PSD_Import>("On").spriteName = "x.92.92.0.0." + bkl + ".125";
-		bonus_ninja.Get<PSD_Import>("On").spriteName = "x.91.91.0.0." + nnj + ".126";
-		bonus_density.Get<PSD_Import>("On").spriteName   = "x.92.91.0.0." + dns + ".126";
+		bonus_reveal.Get<PSD_Import>("On").spriteName = "x.107.92.0.0." + reveal_x + ".125";
+		bonus_showall.Get<PSD_Import>("On").spriteName = "x.92.92.0.0." + showall_x + ".125";
+		bonus_ninja.Get<PSD_Import>("On").spriteName = "x.91.91.0.0." + ninja_x + ".126";
+		bonus_density.Get<PSD_Import>("On").spriteName   = "x.92.91.0.0." + density_x + ".126";
 	}
 
 	void Bonus_RevealFirst() {

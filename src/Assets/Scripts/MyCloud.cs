@@ -34,23 +34,23 @@ public class MyCloud : MonoBehaviour {
 		var kind = Memory.KindOf(cloud_name);
 		switch (kind) {
 		case Memory.Kind.BOOL: {
-			var pif = Memory.Get(cloud_name, false);
+			var local = Memory.Get(cloud_name, false);
 
 			// On ne met que si == false car l'achat iap est insensible au cloud, on ne veut
 			// pas l'annuler si on ne trouve pas l'achat chez google.
 
-			pif.Value = pif.Value || (int.Parse(cloud_datas) == 1);
+			local.Value = local.Value || (int.Parse(cloud_datas) == 1);
 			break;
 		}
 		case Memory.Kind.INT: {
-			var pif = Memory.Get(cloud_name, 0);
+			var local = Memory.Get(cloud_name, 0);
 				// Pour le score, on ne prend que le plus grand
-				pif.Value = Mathf.Max(pif.Value, int.Parse(cloud_datas));
+				local.Value = Mathf.Max(local.Value, int.Parse(cloud_datas));
 			break;
 		}
 		case Memory.Kind.STRING: {
-			var pif = Memory.Get(cloud_name, string.Empty);
-			pif.Value = cloud_datas;
+			var local = Memory.Get(cloud_name, string.Empty);
+			local.Value = cloud_datas;
 			break;
 		}
 		}

@@ -30,10 +30,10 @@ public class Pause : MonoBehaviour {
 			Sounds.I.pop.P();
 		};
 		var sound_on = gsound.Get<UISprite>("Yes");
-		var sound_of = gsound.Get<UISprite>("No");
+		var sound_off = gsound.Get<UISprite>("No");
 		Pref.I.Sound.OnChange += v => {
 			sound_on.alpha = v ? 1 : 0;
-			sound_of.alpha = v ? 0 : 1;
+			sound_off.alpha = v ? 0 : 1;
 		};
 		Pref.I.Sound.Refresh();
 	}

@@ -92,7 +92,7 @@ public class Themes : MonoBehaviour
 	}
 
 	private bool LoadTexture(int i) {
-		bool yes = true;
+		bool all_found = true;
 
 		foreach (UITexture sprite in All<UITexture>()) {
 			var t = sprite.mainTexture;
@@ -108,10 +108,10 @@ public class Themes : MonoBehaviour
 					break;
 			}
 			if (!found)
-				yes = false;
+				all_found = false;
 		}
 
-		return yes;
+		return all_found;
 	}
 
 	static public T[] All<T>() {

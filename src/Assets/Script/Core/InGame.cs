@@ -206,9 +206,9 @@ public class InGame : MonoBehaviour {
 		height = h * size;
 		width = w * size;
 		
-		Vector3 ass = asset.localScale;
-		float scale_h = (ass.y - 10) / height;
-		float scale_w = (ass.x - 20) / width;
+		Vector3 asset_scale = asset.localScale;
+		float scale_h = (asset_scale.y - 10) / height;
+		float scale_w = (asset_scale.x - 20) / width;
 		
 		float ch = (h - 1) * size, cw = (w - 1) * size;
 
@@ -268,13 +268,13 @@ public class InGame : MonoBehaviour {
 		dy = Sign(dy);
 		string ret = string.Empty;
 		for(int l = 0; l < L; l++) {
-			int x = start.y + l * dy;
-			int y = start.x + l * dx;
-			if (y < 0 || y >= w)
+			int y = start.y + l * dy;
+			int x = start.x + l * dx;
+			if (x < 0 || x >= w)
 				return null;
-			if (x < 0 || x >= h)
+			if (y < 0 || y >= h)
 				return null;
-			ret = ret + cells[x, y].txt;
+			ret = ret + cells[y, x].txt;
 		}
 		return ret;
 	}
@@ -299,13 +299,13 @@ public class InGame : MonoBehaviour {
 		dy = Sign(dy);
 		string ret = string.Empty;
 		for(int l = 0; l < L; l++) {
-			int x = end.y - l * dy;
-			int y = end.x - l * dx;
-			if (y < 0 || y >= w)
+			int y = end.y - l * dy;
+			int x = end.x - l * dx;
+			if (x < 0 || x >= w)
 				return null;
-			if (x < 0 || x >= h)
+			if (y < 0 || y >= h)
 				return null;
-			ret = ret + cells[x, y].txt;
+			ret = ret + cells[y, x].txt;
 		}
 		return ret;
 	}

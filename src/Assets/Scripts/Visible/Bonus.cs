@@ -18,9 +18,9 @@ public class Bonus : MonoBehaviour
     {
         var bt = SuckLess.Get<PressMe>(gameObject);
         var is_active = bt.is_active;
-        var wtf = CanUse();
-        if (is_active != wtf)
-            bt.Make(wtf);
+        var can_use = CanUse();
+        if (is_active != can_use)
+            bt.Make(can_use);
     }
 
     public Persistant_int Quantity;
