@@ -70,14 +70,13 @@ public class PointingArrow : MonoBehaviour
 
 		MakeActive(g);
 
-		var that = this;
 		var stop = g.Add<RunClick>();
 		stop.Run += () => {
-			that.StopCoroutine("DoTarget");
+			StopCoroutine("DoTarget");
 			OnExit();
 
 			Destroy(stop);
-			Destroy(that);
+			Destroy(this);
 		};
 
 		float init = Time.time;

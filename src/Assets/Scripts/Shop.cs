@@ -136,11 +136,10 @@ public class Shop : MonoBehaviour {
 		g.transform.localScale = normal_scale;
 	}
 	void InitQuantity(string name, string target) {
-		var me = this;
 		var q = Memory.Get(name, 5);
 		q.OnChange += v => {
-			me.Find(target).Get<UILabel>("Quantity").text = "" + v;
-			me.Find("Buy All Bonus").Get<UILabel>("Quantity").text = "" + me.AllBonusSum();
+			this.Find(target).Get<UILabel>("Quantity").text = "" + v;
+			this.Find("Buy All Bonus").Get<UILabel>("Quantity").text = "" + AllBonusSum();
 		};
 		q.Refresh();
 	}

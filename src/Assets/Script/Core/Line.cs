@@ -24,22 +24,22 @@ public class Line : MonoBehaviour {
 		Vector2 touch = start, b = end;
 		Vector2 diff = touch - b;
 		float MINDIST = 1;
-		float sqrc = diff.magnitude;
+		float dist = diff.magnitude;
 		UISprite sprite = g.Get<UISprite>();
-		if (sprite.alpha == 0 && sqrc >= MINDIST) {
+		if (sprite.alpha == 0 && dist >= MINDIST) {
 			sprite.alpha = 1;
-		} else if (sprite.alpha == 1 && sqrc < MINDIST) {
+		} else if (sprite.alpha == 1 && dist < MINDIST) {
 			sprite.alpha = 0;
 		}
-		if (sqrc < MINDIST)
+		if (dist < MINDIST)
 			return;
-		float cw = 40, w = sqrc + 2 * cw, h = 2 * 40;
+		float cw = 40, w = dist + 2 * cw, h = 2 * 40;
 		g.transform.localScale = new Vector3(w, h, 1);
 		Quaternion q = Quaternion.LookRotation(Vector3.forward, diff);
 		Vector3 euler = q.eulerAngles;
 		q = Quaternion.Euler(0, 0, euler.z + 90);
 		g.transform.localRotation = q;
-		Vector2 off2 = cw / sqrc * diff;
+		Vector2 off2 = cw / dist * diff;
 		g.transform.localPosition = b - off2;
 	}
 
@@ -74,14 +74,13 @@ public class Line : MonoBehaviour {
 		anim.Length = 0.7f;
 		anim.Run += dt => {
 			float a = Mathf.Cos(Mathf.PI * dt * 4);
-			float ba = 0.75f + 0.25f * a;
-			float baa = ba = Mathf.Atan(a * 10) * 2 / Mathf.PI;
-			baa = (1 + baa) / 2;
-			ba = 0.5f + baa * 0.3f;
-			s.color = Chroma.HLS(hue, ba, 0.8f);
-			s.alpha = 0.9f + 0.1f * baa;
+			float blink = Mathf.Atan(a * 10) * 2 / Mathf.PI;
+			blink = (1 + blink) / 2;
+			float lightness = 0.5f + blink * 0.3f;
+			s.color = Chroma.HLS(hue, lightness, 0.8f);
+			s.alpha = 0.9f + 0.1f * blink;
 			foreach(Cell c in cells) {
-				float t = 1 - baa;
+				float t = 1 - blink;
 				c.gameObject.Get<UILabel>("Letter").color = new Color(t, t, t);
 			}
 		};
@@ -92,9 +91,9 @@ public class Line : MonoBehaviour {
 			an.Run += dt => {
 				s.alpha = 0.6f * dt + 0.9f * (1 - dt);
 			};
-			float baa = 30 / 255f;
+			float grey = 30 / 255f;
 			foreach(Cell c in cells) {
-				c.gameObject.Get<UILabel>("Letter").color = new Color(baa, baa, baa);
+				c.gameObject.Get<UILabel>("Letter").color = new Color(grey, grey, grey);
 			}
 		};
 		if(Automata.I.current == InGame.I.gameObject)
@@ -106,7 +105,7 @@ public class Line : MonoBehaviour {
 		UISprite s = gameObject.Get<UISprite>();
 		Tween anim = gameObject.Add<Tween>();
 		anim.OnFinish += () => Destroy(g);
-		anim.Run += dt => s.color = new Color(1, 0, 0, Mathf.Sin(dt * Mathf.PI * 1));
+		anim.Run += dt => s.color = new Color(1, 0, 0, Mathf.Sin(dt * Mathf.PI));
 		Destroy(this);
 		WordList.I.BlinkError();
 		if(Automata.I.current == InGame.I.gameObject)

@@ -18,7 +18,7 @@ public class Cell : MonoBehaviour {
           return;
 
       highlighted = true;
-      var obj = (GameObject)Instantiate(prefab);
+      var obj = Instantiate(prefab);
       obj.name = "Highlight";
       SuckLess.WithParent(obj, gameObject);
       obj.transform.localScale = new Vector3(2.8f, 2.8f, 1);
@@ -47,7 +47,7 @@ public class Cell : MonoBehaviour {
           if (v != 0)
               return;
 
-          var obj = (GameObject)Instantiate(density_prefab);
+          var obj = Instantiate(density_prefab);
           obj.name = "Density";
           SuckLess.WithParent(obj, g);
 

@@ -58,19 +58,19 @@ public class Grid : MonoBehaviour {
   }
 
   public Line CreateLine() {
-    var g_line = (GameObject)Instantiate(prefab_line);
+    var g_line = Instantiate(prefab_line);
     var line = SuckLess.Get<Line>(g_line);
     line.hue = Chroma.RandomHue();
     line.SetColor();
     SuckLess.WithParent(g_line, gameObject);
     SuckLess.WithScale(g_line.transform, 100, 100);
-    return SuckLess.Get<Line>(g_line);
+    return line;
   }
 
   public Ninja CreateNinja() {
-    var g_line = (GameObject)Instantiate(prefab_ninja);
-    SuckLess.WithParent(g_line, gameObject);
-    return SuckLess.Get<Ninja>(g_line);
+    var g_ninja = Instantiate(prefab_ninja);
+    SuckLess.WithParent(g_ninja, gameObject);
+    return SuckLess.Get<Ninja>(g_ninja);
   }
 
   GameObject target;
@@ -169,8 +169,7 @@ public class Grid : MonoBehaviour {
   }
 
   void SetTarget(Vector2 input_touch) {
-    var t = input_touch;
-    var local_t = (Vector3) t;
+    var local_t = (Vector3) input_touch;
 
     float r = UI.ratio;
     local_t.x -= Screen.width / 2f; local_t.x *= r;
@@ -185,8 +184,7 @@ public class Grid : MonoBehaviour {
 
     if (line != null)
     {
-        var np = target.transform.localPosition = Line.BestProjection(pos, start);
-        pos = np;
+        pos = target.transform.localPosition = Line.BestProjection(pos, start);
     }
 
     touch = new Vector2(pos.x, pos.y);
