@@ -19,8 +19,7 @@ public static class Chroma {
 	public static float RandomHue() {
 		hue += 0.618034f;
 		hue %= 1;
-		float H = 360 * hue;
-		return H;
+		return 360 * hue;
 	}
 
 	public static Color RandomColor() {
@@ -57,7 +56,6 @@ public static class Chroma {
 		float RR = R + M;
 		float GG = G + M;
 		float BB = B + M;
-		Color c = new Color(RR, GG, BB);
-		return c;
+		return new Color(RR, GG, BB);
 	}
 }

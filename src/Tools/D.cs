@@ -29,7 +29,6 @@ public class D {
   public static void Facebook() {
     if (Plugin == null) { return; }
 		string fb_string = "RenriVan";
-		fb_string = "RenriVan";
     Log("Facebook");
     Plugin.showFacebook(fb_string);
   }

@@ -10,10 +10,9 @@ public class Ref<A, B> {
   }
 
   public Ref<A, C> Then<C>(Ref<B, C> g) {
-    var f = this;
     return new Ref<A, C>(
-      o => g.read(f.read(o)),
-      (o, v) => g.write(f.read(o), v)
+      o => g.read(read(o)),
+      (o, v) => g.write(read(o), v)
     );
   }
 }

@@ -172,8 +172,7 @@ public class TextManager: MonoBehaviour {
 	}
 
 	static string GetExactText(Hashtable table, string id) {
-		string text=null, newId = id;
-		newId = newId.Replace("\n", "\\n");
+		string text=null, newId = id.Replace("\n", "\\n");
 		if (newId != null && table != null) {
 			if (table.ContainsKey(newId)) {
 				text = (string) table[newId];
@@ -221,19 +220,13 @@ public class TextManager: MonoBehaviour {
 			if (!reftable.ContainsKey(val)) {
 				return null;
 			} else {
-				string a = (string)reftable[val];
-				return a;
+				return (string)reftable[val];
 			}
 		}
 	}
 	
 	public static bool LoadRef() {
 		string filename = "string-en";
-		if (filename == null) {
-			reftable = null;
-			return false;
-		}
-		
 		string realname = "Languages/"+filename;
 		TextAsset textFile = (TextAsset) Resources.Load(realname, typeof(TextAsset));
 		if (textFile == null) {

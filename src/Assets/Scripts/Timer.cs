@@ -55,8 +55,8 @@ public class Timer {
 public static class Extend_float {
 	public static string ShowTime(this float e) {
 		int ie = (int)e;
-		int min = (int) Mathf.Floor(ie/60);
-		int s = (int)Mathf.Floor(ie%60);
+		int min = ie/60;
+		int s = ie%60;
 		return string.Format("{0:00}:{1:00}", min, s);
 	}
 }

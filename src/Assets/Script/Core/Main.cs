@@ -23,8 +23,7 @@ public class Main : MonoBehaviour {
 		
 		Pref.I.Level.OnChange += lvl => {
 			int index = lvl/10;
-			bool b = index > AskForIndex.Value;
-			if(b)
+			if(index > AskForIndex.Value)
 				AskForIndex.Value = index;
 			else return;
 			if(Do_AskForRate.Value && index%2==1)

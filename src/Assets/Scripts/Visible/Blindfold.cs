@@ -40,7 +40,7 @@ public class Blindfold : MonoBehaviour {
   Vector3 align_size;
   PSD_Import right_psd;
   void Update() {
-    if ((!word)) {
+    if (!word) {
       Destroy(gameObject);
       return;
     }
@@ -55,8 +55,7 @@ public class Blindfold : MonoBehaviour {
       ws_size = SuckLess.Size(word);
     if (bs_size == Vector3.zero)
       bs_size = SuckLess.Size(word);
-    var part1 = ws_size;
-    var s = part1;
+    var s = ws_size;
       transform.position = word.transform.position;
       transform.localScale = 1.2f * SuckLess.InverseScaleBy(s, size);
       transform.localPosition += new Vector3(0.1f * s.x, 0, 0);
