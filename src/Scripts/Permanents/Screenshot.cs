@@ -61,7 +61,7 @@ public class Screenshot : MonoBehaviour
 
 					if (old) GameObject.Destroy(old);
 
-					Loader.difficulty = (Diff) (level == 2 ? 1 : 0);
+					Loader.difficulty = level == 2 ? Diff.HARD : Diff.EASY;
 
 					InGame.I.MakeLevel();
 

@@ -9,7 +9,7 @@ public class Ninja : MonoBehaviour {
 		Vector3 _e = e.transform.localPosition;
 		Vector3 diff = _e - _s;
 		float lon = diff.magnitude + 100;
-		float big_on_screen = 278 * UI.width / 640f;
+		float big_on_screen = 278 * UI.rW;
 		float mul = lon / big_on_screen;
 	
 		transform.localPosition = _s;

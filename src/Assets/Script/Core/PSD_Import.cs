@@ -23,7 +23,7 @@ public class PSD_Import : MonoBehaviour {
 		if (started)
 			return;
 		started = true;
-		sprite = base.gameObject.GetComponent<UISprite>();
+		sprite = gameObject.GetComponent<UISprite>();
 		if (randomize) {
 			float amp = 3;
 			dpos = new Vector3(UnityEngine.Random.Range(-amp, amp), UnityEngine.Random.Range(-amp, amp), 0);
@@ -43,7 +43,7 @@ public class PSD_Import : MonoBehaviour {
 		try {
 			n = SuckLess.IsEmpty(spriteName) ? sprite.spriteName : spriteName;
 		} catch(NullReferenceException) {
-			Debug.LogError("PSD: " + base.gameObject.name);
+			Debug.LogError("PSD: " + gameObject.name);
 			throw;
 		}
 		string[] split = n.Split('.');
@@ -51,8 +51,8 @@ public class PSD_Import : MonoBehaviour {
 		float width = int.Parse(split[L - 6]), height = int.Parse(split[L - 5]);
 		float x = int.Parse(split[L - 2]), y = int.Parse(split[L - 1]);
 
-		float st0 = UI.width / 640f;
-		float st1 = UI.height / 960f;
+		float st0 = UI.rW;
+		float st1 = UI.rH;
 		x *= st0;
 		y *= st1;
 		y = -y;
@@ -66,21 +66,21 @@ public class PSD_Import : MonoBehaviour {
 		x += width / 2;
 		y -= height / 2;
 		scale = new Vector3(width, height, 1); 
-		pos = new Vector3(x, y, base.transform.localPosition.z);
+		pos = new Vector3(x, y, transform.localPosition.z);
 
 		if (randomize) {
 			pos += dpos;
 			scale = dscale * scale;
-			base.transform.localRotation = Quaternion.EulerAngles(0, 0, drot);
+			transform.localRotation = Quaternion.EulerAngles(0, 0, drot);
 		}
 
-		base.transform.localScale = scale;
+		transform.localScale = scale;
 		if (!doPlace)
 			return;
 		if (position_self)
-			base.transform.localPosition = pos;
+			transform.localPosition = pos;
 		else
-			base.transform.parent.localPosition = pos;
+			transform.parent.localPosition = pos;
 	}
 
 }
