@@ -176,7 +176,7 @@ public class PublisherRules {
 		Rules.Init();
 		Plugin();
 		var p = Memory.Get("rule achiev", 10);
-		new Achiev.T("x", 2, 20, p);
+		new Achiev.Progress("x", 2, 20, p);
 		var output = Console.Out;
 		var said = new StringWriter();
 		Console.SetOut(said);

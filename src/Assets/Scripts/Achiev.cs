@@ -1,17 +1,17 @@
 using UnityEngine;
 
 public class Achiev : MonoBehaviour {
-	public T[] achievements;
+	public Progress[] achievements;
 
 	void Start() {
-		achievements = new T[] {
-			new T(D.package_name + ".Found20words   ", 1, 20, Pref.I.AccWords),
-			new T(D.package_name + ".Found500words  ", 2, 500, Pref.I.AccWords),
-			new T(D.package_name + ".Found2000words ", 3, 2000, Pref.I.AccWords),
-			new T(D.package_name + ".Found10000words", 4, 10000, Pref.I.AccWords),
-			new T(D.package_name + ".100Stars       ", 5, 100, Pref.I.AccStars),
-			new T(D.package_name + ".2000Stars      ", 6, 2000, Pref.I.AccStars),
-			new T(D.package_name + ".10000Stars     ", 7, 10000, Pref.I.AccStars),
+		achievements = new Progress[] {
+			new Progress(D.package_name + ".Found20words   ", 1, 20, Pref.I.AccWords),
+			new Progress(D.package_name + ".Found500words  ", 2, 500, Pref.I.AccWords),
+			new Progress(D.package_name + ".Found2000words ", 3, 2000, Pref.I.AccWords),
+			new Progress(D.package_name + ".Found10000words", 4, 10000, Pref.I.AccWords),
+			new Progress(D.package_name + ".100Stars       ", 5, 100, Pref.I.AccStars),
+			new Progress(D.package_name + ".2000Stars      ", 6, 2000, Pref.I.AccStars),
+			new Progress(D.package_name + ".10000Stars     ", 7, 10000, Pref.I.AccStars),
 		};
 
 		Pref.I.AccLetters.OnChange += (score) => {
@@ -19,7 +19,7 @@ public class Achiev : MonoBehaviour {
 		};
 	}
 	
-	public class T {
+	public class Progress {
 		public string name;
 		public int id;
 		public Persistant<int> p;
@@ -27,7 +27,7 @@ public class Achiev : MonoBehaviour {
 		public int previous_percent;
 		public int previous_value;
 		
-		public T(string n, int a, int m, Persistant_int p) {
+		public Progress(string n, int a, int m, Persistant_int p) {
 			this.name = n;
 			this.id = a - 1;
 			this.max_value = m;

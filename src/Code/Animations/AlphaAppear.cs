@@ -92,17 +92,17 @@ public class AlphaAppear : MonoBehaviour {
 		{ // try line
 			var line = gameObject.GetComponent<Line> ();
 			if (line) {
-                        var label = SuckLess.Get<UISprite>(gameObject);
+                        var sprite = SuckLess.Get<UISprite>(gameObject);
                         var r = 0.2f + Random.Range(0f, 0.3f);
 
                         var enter_anim = anim = SuckLess.Add<Anim>(Home.I.gameObject);
                         anim.Length = 1f;
                         anim.Run += dt =>
                         {
-                            if (!label) return;
+                            if (!sprite) return;
                             dt = (dt - r) / (1f - r);
                             var x = Mathf.Clamp(dt, 0f, 1f);
-                            label.alpha = x;
+                            sprite.alpha = x;
                         };
                         anim.enter = false;
 
@@ -112,16 +112,16 @@ public class AlphaAppear : MonoBehaviour {
                         };
 
                         var nearZero = new Vector3(0.01f, 0.01f, 1f);
-                        var target = label.transform.localScale;
+                        var target = sprite.transform.localScale;
                         var leave_anim = anim = SuckLess.Add<Anim>(InGame.I.gameObject);
                         anim.Length = 1f;
                         anim.Run += dt =>
                         {
-                            if (!label) return;
+                            if (!sprite) return;
                             dt = (dt - r) / (1f - r);
                             var x = Mathf.Clamp(dt, 0f, 1f);
-                            label.alpha = x;
-                            label.transform.localScale = nearZero.Lerp(x, target);
+                            sprite.alpha = x;
+                            sprite.transform.localScale = nearZero.Lerp(x, target);
                         };
                         anim.leave = false;
 
