@@ -27,9 +27,9 @@ public class MyCloud : MonoBehaviour {
 		if (s == null) { return; }
 		received = true;
 		
-		int colone_pos = s.IndexOf('/');
-		string cloud_name = s.Substring(0, colone_pos);
-		cloud_datas = s.Substring(colone_pos+1);
+		int slash_pos = s.IndexOf('/');
+		string cloud_name = s.Substring(0, slash_pos);
+		cloud_datas = s.Substring(slash_pos+1);
 		
 		var kind = Memory.KindOf(cloud_name);
 		switch (kind) {
