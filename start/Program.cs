@@ -206,7 +206,7 @@ public static class Program {
 			var ninja = t.GetComponent<Ninja>();
 			if (ninja != null && t.gameObject.FindFirst<UISprite>().alpha > 0.1f) {
 				var u = t.localRotation * new Vector3(1, 0, 0);
-				Console.WriteLine("slash " + Cell(t.localPosition) + " - " + Cell(t.localPosition + u * (t.localScale.x * 278 * UI.width / 640f - 100)));
+				Console.WriteLine("slash " + Cell(t.localPosition) + " - " + Cell(t.localPosition + u * (t.localScale.x * t.gameObject.FindFirst<UISprite>().transform.localScale.x - 100)));
 			}
 		}
 		var hand = Tutorial.I == null ? null : Tutorial.I.transform.Find("Hand");

@@ -55,9 +55,9 @@ public static class Scene {
 		return s;
 	}
 
-	static string[] Frames(string name, int n) {
+	static string[] Frames(string name, int n, int w, int h) {
 		var f = new string[n];
-		for (int i = 0; i < n; i++) f[i] = name + (i + 1) + ".40.40.0.0.0.0";
+		for (int i = 0; i < n; i++) f[i] = name + (i + 1) + "." + w + "." + h + ".0.0.0.0";
 		return f;
 	}
 
@@ -132,7 +132,7 @@ public static class Scene {
 		var ninja = Obj("Ninja", prefabs);
 		ninja.AddComponent<Ninja>();
 		var slash = Psd(ninja, "Slash", "slash1.278.60.0.0.0.0", false);
-		slash.gameObject.AddComponent<Sprites>().images = Frames("slash", 6);
+		slash.gameObject.AddComponent<Sprites>().images = Frames("slash", 6, 278, 60);
 		var word = Obj("Word", prefabs);
 		word.AddComponent<Word>();
 		Text(word, "Label", "");
@@ -145,7 +145,7 @@ public static class Scene {
 		var rp = right.AddComponent<PSD_Import>();
 		rp.self_destruct_on_load = false;
 		rp.doPlace = false;
-		right.AddComponent<Sprites>().images = Frames("tape", 4);
+		right.AddComponent<Sprites>().images = Frames("tape", 4, 40, 40);
 		Obj("Align", tape);
 		var highlight = Sprite(prefabs, "Highlight", "highlight").gameObject;
 

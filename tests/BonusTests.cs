@@ -179,5 +179,8 @@ public class BonusRules {
 		Assert.Equal(new[] { th.themes_hd[1], th.themes[1], th.shared }, sprites.Select(s => s.atlas));
 		Assert.Equal(th.texture2[0], bg.mainTexture);
 		Assert.Equal(1, th.loaded_index);
+		th.LoadTheme(2);
+		th.LoadTheme(0);
+		Assert.Equal(0, th.loaded_index);
 	}
 }

@@ -96,7 +96,7 @@ public class Screenshot : MonoBehaviour
 	IEnumerator SetResolution(int width, int height) {
 		int max_width = 800;
 		int w = max_width;
-		int h = (int) Mathf.Ceil(w * height / width);
+		int h = (int) Mathf.Ceil(w * height / (float) width);
 		if (Screen.width != w || Screen.height != h) {
 			Screen.SetResolution(w, h, false);
 

@@ -71,11 +71,11 @@ public class Themes : MonoBehaviour
 	}
 
 	public void LoadTheme(int i) {
-		if (index < 0 || index >= themes.Length)
+		if (i < 0 || i >= themes.Length)
 			return;
 		LoadSprite(i);
 		LoadTexture(i);
-		loaded_index = index;
+		loaded_index = i;
 	}
 
 	private void LoadSprite(int i) {

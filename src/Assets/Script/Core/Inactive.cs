@@ -24,6 +24,6 @@ public class Inactive : MonoBehaviour {
 		GameObject g = gameObject;
 		Tween anim = g.Add<Tween>();
 		anim.Length = 1;
-		anim.Run += dt => Extend_Alpha.SetAlpha(g, dt * to + (1 - dt) * from);
+		anim.Run += dt => Extend_Alpha.SetAlpha(g, alpha = dt * to + (1 - dt) * from);
 	}
 }

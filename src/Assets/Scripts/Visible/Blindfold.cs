@@ -31,7 +31,7 @@ public class Blindfold : MonoBehaviour {
     ratio_height = Random.Range(.8f, 1f);
   }
 
-  void Destroy() {
+  void OnDestroy() {
     Destroy(global_anim);
   }
 

@@ -7,7 +7,7 @@ public class Bonus : MonoBehaviour
 
     void Start()
     {
-        if (bonus_name == null) bonus_name = name;
+        if (SuckLess.IsEmpty(bonus_name)) bonus_name = name;
         Quantity = Memory.Get(bonus_name, 5);
         lbl = SuckLess.Get<UILabel>(gameObject, "Quantity");
         Quantity.OnChange += (v) => { lbl.text = "" + v; };
